@@ -9,8 +9,8 @@ namespace FinalFantasyXITools.Timer
     [Serializable]
     public class VanadielTime
     {
-        private static readonly DateTime _basisDate;
-        private static readonly long _msRealDay;
+        private static readonly DateTime _basisDate = new DateTime(2002, 6, 23, 15, 0, 0, DateTimeKind.Utc);
+        private static readonly long _msRealDay = 86400000;
 
         private DateTime _sourceDate = DateTime.MinValue;
 
