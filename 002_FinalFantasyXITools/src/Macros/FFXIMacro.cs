@@ -21,13 +21,13 @@ namespace FinalFantasyXITools.Macros
 		public string DisplayName
 		{
 			get {
-				return new string(_displayName).Trim();
+				return new string(_displayName).TrimEnd('\0').Trim();
 			}
 			set {
 				// Names longer than 8 characters are ignored silently, and the old name is kept.
 				if(value.Length <= 8) {
-					// A fresh array leaves the unused tail as '\0' characters, which Trim does not
-					// remove on read.
+					// A fresh array leaves the unused tail as '\0' characters, which the getter
+					// trims on read.
 					_displayName = new char[8];
 					value.CopyTo(0, _displayName, 0, value.Length);
 				}
