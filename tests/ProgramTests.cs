@@ -45,7 +45,7 @@ namespace FinalFantasyXITools.Tests
 		public void WindowShowsClockAndSoundsOnlyEnabledAlarms() {
 			FFXITimerForm form = new FFXITimerForm(Path.Combine(_folder, "alarms"));
 			AlarmClockEntry enabled = EarthAlarmNow();
-			AlarmClockEntry disabled = EarthAlarmNow();
+			AlarmClockEntry disabled = new AlarmClockEntry(enabled.EarthAlarmTime, _sound, null);
 			form.AddAlarm(enabled, true);
 			form.AddAlarm(disabled, false);
 			form.UpdateClock();
