@@ -37,6 +37,13 @@ namespace FinalFantasyXITools.Tests
 			return new AlarmClockEntry(new DateTime(2000, 1, 1, now.Hour, now.Minute, 0), _sound, null);
 		}
 
+		/// <summary>
+		/// Minute 59 of the hour after the given one, a time other than the due minute.
+		/// </summary>
+		private static DateTime LaterMinute(DateTime due) {
+			return new DateTime(2000, 1, 1, (due.Hour + 1) % 24, 59, 0);
+		}
+
 		private static Day Today() {
 			return (Day)(((int)DateTime.Now.DayOfWeek + 6) % 7);
 		}
@@ -54,7 +61,19 @@ namespace FinalFantasyXITools.Tests
 			Assert.True(enabled.Alarming);
 			Assert.False(disabled.Alarming);
 			Assert.Contains("Playing sound: " + _sound, _out.ToString());
+
+			// Cleared, it sounds again when its minute comes round after another has passed, and
+			// stops when its minute is over.
+			DateTime due = enabled.EarthAlarmTime;
 			enabled.Clear();
+			enabled.EarthAlarmTime = LaterMinute(due);
+			form.UpdateClock();
+			enabled.EarthAlarmTime = due;
+			form.UpdateClock();
+			Assert.True(enabled.Alarming);
+			enabled.EarthAlarmTime = LaterMinute(due);
+			form.UpdateClock();
+			Assert.False(enabled.Alarming);
 			form.Dispose();
 		}
 
@@ -72,7 +91,9 @@ namespace FinalFantasyXITools.Tests
 			entry.Reset();
 			entry.UpdateState();
 			Assert.True(entry.Alarming);
-			entry.Clear();
+			entry.EarthAlarmTime = LaterMinute(entry.EarthAlarmTime);
+			entry.UpdateState();
+			Assert.False(entry.Alarming);
 
 			AlarmClockEntry tomorrow = EarthAlarmNow();
 			tomorrow.EarthAlarmDay = (Day)(((int)Today() + 1) % 7);
@@ -108,7 +129,32 @@ namespace FinalFantasyXITools.Tests
 				entry.UpdateState();
 			} while (FFXITimer.GetVanadielTime(DateTime.Now).Minute != vt.Minute);
 			Assert.True(entry.Alarming);
-			entry.Clear();
+			entry.VanadielAlarmTime = new VanadielTime(900, 1, 1, (vt.Hour + 1) % 24, 59, 0);
+			entry.UpdateState();
+			Assert.False(entry.Alarming);
+
+			// On any day: cleared, it sounds again when its minute comes round after another has
+			// passed (as on the same weekday a week later), and stops when its minute is over.
+			AlarmClockEntry anyDay;
+			VanadielTime due, later;
+			bool again;
+			do {
+				vt = FFXITimer.GetVanadielTime(DateTime.Now);
+				due = new VanadielTime(900, 1, 1, vt.Hour, vt.Minute, 0);
+				later = new VanadielTime(900, 1, 1, (vt.Hour + 1) % 24, 59, 0);
+				anyDay = new AlarmClockEntry(due, _sound, null);
+				anyDay.UpdateState();
+				anyDay.Clear();
+				anyDay.VanadielAlarmTime = later;
+				anyDay.UpdateState();
+				anyDay.VanadielAlarmTime = due;
+				anyDay.UpdateState();
+				again = anyDay.Alarming;
+				anyDay.VanadielAlarmTime = later;
+				anyDay.UpdateState();
+			} while (FFXITimer.GetVanadielTime(DateTime.Now).Minute != vt.Minute);
+			Assert.True(again);
+			Assert.False(anyDay.Alarming);
 		}
 
 		[Fact]

@@ -27,14 +27,15 @@ namespace FinalFantasyTools.FinalFantasyXITimer
         private VanaDay _vanaAlarmDay = VanaDay.All;
         /// <summary>
         /// VanaDay.All stands for "nothing cleared". Otherwise it holds the Vanadiel day on which
-        /// Clear was called, which blocks re-sounding for the rest of that day.
+        /// Clear was called, which blocks re-sounding until the due minute has passed.
         /// </summary>
         private VanaDay _vanaClearDay = VanaDay.All; // day cleared to prevent alarm from reenabling.
 
         private DateTime _earthAlarmTime = DateTime.MinValue;
         private Day _earthAlarmDay = Day.Default;
         /// <summary>
-        /// -1 never equals a real minute (0 to 59), so it means "nothing cleared".
+        /// -1 never equals a real minute (0 to 59), so it means "nothing cleared". Set back to -1
+        /// once the due minute has passed.
         /// </summary>
         private int _earthClearMinute = -1;
         private string _description;
@@ -127,10 +128,11 @@ namespace FinalFantasyTools.FinalFantasyXITimer
                         PlaySound();
                         _state = AlarmState.Alarming;
                     }
-                    else if (vt.Hour > _vanaAlarmTime.Hour && vt.Minute > _vanaAlarmTime.Minute)
+                    else if (vt.Hour != _vanaAlarmTime.Hour || vt.Minute != _vanaAlarmTime.Minute)
                     {
                         StopSound();
                         _state = AlarmState.NotAlarming;
+                        _vanaClearDay = VanaDay.All;
                     }
                 }
                 else
@@ -141,10 +143,11 @@ namespace FinalFantasyTools.FinalFantasyXITimer
                         PlaySound();
                         _state = AlarmState.Alarming;
                     }
-                    else if (vt.Hour > _vanaAlarmTime.Hour && vt.Minute > _vanaAlarmTime.Minute)
+                    else if (vt.Hour != _vanaAlarmTime.Hour || vt.Minute != _vanaAlarmTime.Minute)
                     {
                         StopSound();
                         _state = AlarmState.NotAlarming;
+                        _vanaClearDay = VanaDay.All;
                     }
                 }
             }
@@ -159,10 +162,11 @@ namespace FinalFantasyTools.FinalFantasyXITimer
                         PlaySound();
                         _state = AlarmState.Alarming;
                     }
-                    else if (dt.Minute > _earthAlarmTime.Minute && dt.Second > _earthAlarmTime.Second)
+                    else if (dt.Hour != _earthAlarmTime.Hour || dt.Minute != _earthAlarmTime.Minute)
                     {
                         StopSound();
                         _state = AlarmState.NotAlarming;
+                        _earthClearMinute = -1;
                     }
                 }
                 else
@@ -184,18 +188,19 @@ namespace FinalFantasyTools.FinalFantasyXITimer
                         PlaySound();
                         _state = AlarmState.Alarming;
                     }
-                    else if (dt.Minute > _earthAlarmTime.Minute && dt.Second > _earthAlarmTime.Second)
+                    else if (dt.Hour != _earthAlarmTime.Hour || dt.Minute != _earthAlarmTime.Minute)
                     {
                         StopSound();
                         _state = AlarmState.NotAlarming;
+                        _earthClearMinute = -1;
                     }
                 }
             }
         }
         /// <summary>
         /// Records the current Vanadiel day and Earth minute, so UpdateState will not restart the
-        /// alarm within that same day or minute. Example: cleared at 07:15, the 07:15 Earth alarm
-        /// stays silent until the minute changes.
+        /// alarm before its due minute has passed. Example: cleared at 07:15, the 07:15 Earth alarm
+        /// stays silent until the minute changes, and sounds again at its next 07:15.
         /// </summary>
         public void Clear()
         {
@@ -206,7 +211,7 @@ namespace FinalFantasyTools.FinalFantasyXITimer
             _earthClearMinute = dt.Minute;
         }
         /// <summary>
-        /// Removes the clear markers without waiting for the day or minute to pass.
+        /// Removes the clear markers without waiting for the due minute to pass.
         /// </summary>
         public void Reset()
         {
