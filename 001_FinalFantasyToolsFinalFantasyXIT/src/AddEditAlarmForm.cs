@@ -410,14 +410,16 @@ namespace FinalFantasyTools.FinalFantasyXITimer
         /// </summary>
         private void buttonSoundFileSelect_Click(object sender, System.EventArgs e)
         {
-            OpenFileDialog filedlg = new OpenFileDialog();
-            filedlg.Multiselect = false;
-            filedlg.Filter = "WAV audio files (*.wav)|*.wav|MP3 audio files (*.mp3)|*.mp3";
-            if (filedlg.ShowDialog() == DialogResult.Cancel)
+            using (OpenFileDialog filedlg = new OpenFileDialog())
             {
-                return;
+                filedlg.Multiselect = false;
+                filedlg.Filter = "WAV audio files (*.wav)|*.wav|MP3 audio files (*.mp3)|*.mp3";
+                if (filedlg.ShowDialog() == DialogResult.Cancel)
+                {
+                    return;
+                }
+                this.textBoxSoundFilename.Text = filedlg.FileName;
             }
-            this.textBoxSoundFilename.Text = filedlg.FileName;
         }
 
         /// <summary>

@@ -159,10 +159,12 @@ using System.Runtime.Serialization.Formatters.Binary;
 				llXmlReader.XmlResolver = null;
 
 				// Start reading the document
-				llXmlDocument.Load(llXmlReader);
-
-				// Done reading the document. Close it
-				llXmlReader.Close();
+				try {
+					llXmlDocument.Load(llXmlReader);
+				} finally {
+					// Done reading the document. Close it
+					llXmlReader.Close();
+				}
 				// Get the root node - "configuration"
 				XmlNode llMainNode = null;
 				foreach (XmlNode ls in llXmlDocument.ChildNodes) {
