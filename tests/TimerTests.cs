@@ -17,6 +17,7 @@ namespace FinalFantasyXITools.Tests
 		public void VanadielClockAndComparisons() {
 			VanadielTime start = FFXITimer.GetVanadielTime(Basis);
 			Assert.Equal("Lightsday : 0898-02-01 00:00:00", start.ToString());
+			Assert.Equal(Basis, start.SourceDate);
 
 			// One real hour is 25 game hours: a day and an hour later.
 			VanadielTime later = FFXITimer.GetVanadielTime(Basis.AddMinutes(60).AddSeconds(2.4));
@@ -119,6 +120,18 @@ namespace FinalFantasyXITools.Tests
 			CheckRse(byStart, FFXITimer.GetRseSchedule(3, RseRace.All, RseLocation.OrdelleCaves), null, RseLocation.OrdelleCaves);
 			CheckRse(byStart, FFXITimer.GetRseSchedule(2, RseRace.HumeF, RseLocation.GusgenMines), RseRace.HumeF, RseLocation.GusgenMines);
 			Assert.Equal(8, FFXITimer.RseRaces.Length);
+
+			// East of UTC the event running now is listed first too.
+			string zone = Environment.GetEnvironmentVariable("TZ");
+			Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
+			TimeZoneInfo.ClearCachedData();
+			try {
+				RseSchedule current = FFXITimer.GetRseSchedule(1, RseRace.All, RseLocation.All)[0];
+				Assert.True(current.Start <= DateTime.Now && DateTime.Now <= current.End);
+			} finally {
+				Environment.SetEnvironmentVariable("TZ", zone);
+				TimeZoneInfo.ClearCachedData();
+			}
 			Assert.Equal(3, FFXITimer.RseLocations.Length);
 		}
 
@@ -136,7 +149,7 @@ namespace FinalFantasyXITools.Tests
 		[Fact]
 		public void GuildStatusFollowsHoursAndHolidays() {
 			// Opening hour, closing hour and holiday of each guild, in Guild order.
-			int[,] hours = { { 8, 23, 6 }, { 8, 23, 2 }, { 8, 23, 3 }, { 8, 23, 4 }, { 6, 21, 0 }, { 6, 21, 0 }, { 3, 18, 4 }, { 3, 18, 5 }, { 5, 20, 7 } };
+			int[,] hours = { { 8, 23, 6 }, { 8, 23, 2 }, { 8, 23, 3 }, { 8, 23, 4 }, { 6, 21, 0 }, { 6, 21, 7 }, { 3, 18, 4 }, { 3, 18, 5 }, { 5, 20, 7 } };
 			for (int g = 0; g < hours.GetLength(0); g++) {
 				DateTime now;
 				VanadielTime vt;

@@ -135,7 +135,7 @@ namespace FinalFantasyXITools.Timer
 					GuildHelper(6, 21, 0, out Countdown, out Status);
 					break;
 				case Guild.Woodworking:
-					GuildHelper(6, 21, 0, out Countdown, out Status);
+					GuildHelper(6, 21, 7, out Countdown, out Status);
 					break;
 				case Guild.Leathercraft:
 					GuildHelper(3, 18, 4, out Countdown, out Status);
@@ -404,7 +404,7 @@ namespace FinalFantasyXITools.Timer
 
 		public static RseSchedule[] GetRseSchedule(int Count, RseRace Race, RseLocation Location) {
 			DateTime curr = System.DateTime.Now;
-			double epoch = GetTime(curr);
+			double epoch = GetTime(curr.ToUniversalTime());
 			int Index = 0;
 
 			//a precalculated day variant is presented to us in Count, Race, Location.
@@ -494,7 +494,7 @@ namespace FinalFantasyXITools.Timer
 			double start = GetTime(_mnDate) + 3 * FFXITimer.MillisecondsPerGameDay;
 			int index = 0;
 			DateTime curr = System.DateTime.Now;
-			double epoch = GetTime(curr);
+			double epoch = GetTime(curr.ToUniversalTime());
 
 			ArrayList sched = new ArrayList();
 			int i = 0;

@@ -58,6 +58,7 @@ namespace FinalFantasyXITools.Timer
 
         internal VanadielTime(DateTime dateTime)
         {
+            _sourceDate = dateTime;
             // Game time runs 25 times faster than real time, counted in real-day milliseconds as
             // game-day units from a fixed offset past the basis date; the real time is first
             // converted to UTC so local offsets don't shift the result.
