@@ -95,7 +95,7 @@ namespace FinalFantasyXITools.Tests
 			manager.Replace("echo", "say", codes);
 			manager.ReplaceStart("/say f1", "/p f1", codes);
 			manager.ReplaceStart("f0", "g0", codes);
-			manager.SaveChanges(false);
+			Assert.True(manager.SaveChanges(false));
 
 			FFXIMacroManager read = Load();
 			Assert.Equal("/say f0m0", read.GetMacroFile(0).GetControlMacro(0).GetMacroLine(0));
@@ -105,6 +105,13 @@ namespace FinalFantasyXITools.Tests
 			Assert.Equal("/echo f1m9", read.GetMacroFile(1).GetControlMacro(9).GetMacroLine(0));
 			for (int f = 0; f < Names.Length; f++)
 				Assert.Equal(f < 2, File.GetLastWriteTime(Path.Combine(_folder, Names[f])) != untouched);
+
+			// A changed file that can't be written is reported.
+			read.Replace("say", "echo", codes);
+			File.Delete(Path.Combine(_folder, Names[0]));
+			Directory.CreateDirectory(Path.Combine(_folder, Names[0]));
+			Assert.False(read.SaveChanges(false));
+			Assert.False(read.SaveChanges(true));
 		}
 	}
 }

@@ -32,15 +32,19 @@ namespace MacroReplace
 			string[] codes = new string[args.Length - 3];
 			Array.Copy(args, 3, codes, 0, codes.Length);
 			manager.Replace(args[1], args[2], codes);
-			manager.SaveChanges(false);
+			if (!manager.SaveChanges(false)) {
+				Console.Error.WriteLine("A changed macro file could not be written.");
+				return 1;
+			}
 
 			foreach (string code in codes) {
-				if (code.Length != 5)
+				int file, set;
+				if (code.Length != 5 || !int.TryParse(code.Substring(1, 2), out file) || !int.TryParse(code.Substring(3, 2), out set))
 					continue;
-				FFXIMacroFile macroFile = manager.GetMacroFile(int.Parse(code.Substring(1, 2)) - 1);
+				FFXIMacroFile macroFile = manager.GetMacroFile(file - 1);
 				if (macroFile == null)
 					continue;
-				int set = (int.Parse(code.Substring(3, 2)) + 9) % 10;
+				set = (set + 9) % 10;
 				FFXIMacro macro = code[0] == 'A' ? macroFile.GetAltMacro(set) : macroFile.GetControlMacro(set);
 				for (int line = 0; line < FFXIMacro.LINES_PER_MACRO; line++) {
 					if (macro.GetMacroLine(line).Length > 0)

@@ -63,7 +63,7 @@ namespace FinalFantasyXITools.Macros
 					_altMacros[i] = new FFXIMacro(rawMacroBytes);
 				}
 				
-			}catch { ; }
+			}
 			finally {  if(br != null) br.Close(); }
 			// The hash result is discarded here; calling it only fails early when a macro slot is
 			// null.

@@ -40,7 +40,7 @@ namespace FinalFantasyXITools.Macros
 							string newMacroString = macroContents.Replace(searchString, replacementString);
 							newMacroString = newMacroString.TrimEnd(new char[] { '\0' });
 							//does the replacement string end up being valid?
-							if(newMacroString.Length <= 61) {
+							if(newMacroString.Length <= 60) {
 								newMacroString = newMacroString.PadRight(61, '\0');
 								m._macroLines[j] = newMacroString.ToCharArray();
 								if(!_macroFilesToUpdate.Contains(mf)) {
@@ -65,13 +65,11 @@ namespace FinalFantasyXITools.Macros
 					//did we find it?
 					for(int j=0;j<6;j++) {
 						string macroContents = new string(m._macroLines[j]);
-						// Replace still changes every occurrence in the line, not only the one at
-						// the start.
 						if(macroContents.StartsWith(searchStartString)) {
-							string newMacroString = macroContents.Replace(searchStartString, replacementString);
+							string newMacroString = replacementString + macroContents.Substring(searchStartString.Length);
 							newMacroString = newMacroString.TrimEnd(new char[] { '\0' });
 							//does the replacement string end up being valid?
-							if(newMacroString.Length <= 61) {
+							if(newMacroString.Length <= 60) {
 								newMacroString = newMacroString.PadRight(61, '\0');
 								m._macroLines[j] = newMacroString.ToCharArray();
 								counter++;
@@ -122,29 +120,34 @@ namespace FinalFantasyXITools.Macros
 		/// Saves the changes made to the macros loaded in-memory.
 		/// </summary>
 		/// <param name="UpdateAll">Indicates whether all the macro files will be rewritten to disk, or just the ones we've actually modified</param>
-		public void SaveChanges(bool UpdateAll) {
+		/// <returns>False if any file was not written</returns>
+		public bool SaveChanges(bool UpdateAll) {
+			bool saved = true;
 			if(UpdateAll) {
 				foreach(FFXIMacroFile mf in _macroFiles) {
 					try {
 						bool res = mf.WriteToFile();
 						if(!res) {
+							saved = false;
 							Trace.WriteLine(string.Format("Call to WriteToFile() returned false for '{0}'.", mf.MacroFileName));
 						}
 					} catch(Exception ex) {
+						saved = false;
 						Trace.WriteLine(string.Format("Call to WriteToFile() generated an exception for '{0}'.", mf.MacroFileName));
 						Trace.WriteLine(ex.Message);
 					}
 				}
 			} else {
-				// Only files changed by Replace or ReplaceStart are written, and any write error
-				// is discarded without a trace.
+				// Only files changed by Replace or ReplaceStart are written.
 				foreach(FFXIMacroFile mf in _macroFilesToUpdate) {
 					try {
-						mf.WriteToFile();
+						if(!mf.WriteToFile()) saved = false;
 					} catch {
+						saved = false;
 					}
 				}
 			}
+			return saved;
 		}
 
 		private bool MacroFromMacroCode(string MacroCode, out FFXIMacro Macro, out FFXIMacroFile MacroFile) {
@@ -159,12 +162,12 @@ namespace FinalFantasyXITools.Macros
 				case 'A': //intentional drop-thru
 				case 'C':
 					//grab the file number. [1..10]
-					int FileNum = int.Parse(MacroCode.Substring(1,2));
-					if(FileNum < 1 || FileNum > 10) {
+					int FileNum;
+					if(!int.TryParse(MacroCode.Substring(1,2), out FileNum) || FileNum < 1 || FileNum > 10) {
 						return false;
 					}
-					int MacroSetNum = int.Parse(MacroCode.Substring(3,2));
-					if(MacroSetNum < 0 || MacroSetNum > 9) {
+					int MacroSetNum;
+					if(!int.TryParse(MacroCode.Substring(3,2), out MacroSetNum) || MacroSetNum < 0 || MacroSetNum > 9) {
 						return false;
 					}
 					if(MacroSetNum == 0) {
